@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// One start of the game through the example host, with what it prints kept for the test.
+public sealed class Game : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+	public readonly string prefs;
+	public readonly Host host;
+
+	// Host options; a new prefs file and seed 7 unless they are given.
+	public Game(params string[] args)
+	{
+		Console.SetOut(output);
+		List<string> all = new List<string>(args);
+		if (!all.Contains("--prefs")) { all.AddRange(new[] { "--prefs", NewPrefs() }); }
+		if (!all.Contains("--seed")) { all.AddRange(new[] { "--seed", "7" }); }
+		prefs = all[all.IndexOf("--prefs") + 1];
+		host = new Host(all.ToArray());
+	}
+
+	public static string NewPrefs() { return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".prefs"); }
+
+	// Runs the commands and returns what they printed.
+	public string Do(string commands)
+	{
+		int start = output.GetStringBuilder().Length;
+		host.Run(commands);
+		return output.ToString().Substring(start);
+	}
+
+	public string Log { get { return output.ToString(); } }
+
+	// From the start to the main menu of MainGame.
+	public Game ToMenu()
+	{
+		Do("frames 200");
+		return this;
+	}
+
+	public static GameObject Obj(string name) { return Host.Find(name); }
+
+	public static T Get<T>(string name) where T : class { return Host.Find(name).GetComponent<T>(); }
+
+	public void Dispose()
+	{
+		host.End();
+		Console.SetOut(console);
+	}
+}
