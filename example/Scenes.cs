@@ -401,6 +401,12 @@ public static class Scenes
 		floor.tag = "Platform";
 		Box(floor, false, 10, 1);
 
+		foreach (float x in new[] { -6f, 6f }) {
+			GameObject wall = Go(x < 0 ? "Left Wall" : "Right Wall", null, x, 50, 0);
+			wall.tag = "Wall";
+			Box(wall, false, 1, 200);
+		}
+
 		GameObject player = Go("Player", null, 0, 0, 0);
 		Rigidbody body = player.AddComponent<Rigidbody>();
 		Engine.Rest(body, floor);

@@ -44,7 +44,15 @@ public sealed class Game : IDisposable
 		return this;
 	}
 
-	public static GameObject Obj(string name) { return Host.Find(name); }
+	// A live object by name or path; below the first name, inactive children are found too.
+	public static GameObject Obj(string path)
+	{
+		int slash = path.IndexOf('/');
+		if (slash < 0) { return Host.Find(path); }
+		Transform child = Host.Find(path.Substring(0, slash)).transform.FindChild(path.Substring(slash + 1));
+		Assert.NotNull(child);
+		return child.gameObject;
+	}
 
 	public static T Get<T>(string name) where T : class { return Host.Find(name).GetComponent<T>(); }
 

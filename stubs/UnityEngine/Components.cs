@@ -221,6 +221,7 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public string clip;
 		public bool playAutomatically = true;
+		public readonly List<string> playedClips = new List<string>();
 
 		public AnimationState this[string name] {
 			get {
@@ -248,6 +249,7 @@ namespace UnityEngine
 		public bool Play(string name)
 		{
 			AnimationState s = this[name];
+			playedClips.Add(name);
 			foreach (AnimationState other in states.Values) {
 				if (other != s) { other.playing = false; }
 			}
