@@ -174,7 +174,7 @@ public static class Scenes
 
 		ButtonController prizeButton = Button("Prize Box Button", t, 0, 1.5f, Tab.tab, Fn.play);
 		coinBar.gachaBox_Button = prizeButton.gameObject;
-		coinBar.gachaBoxAnimation = Anim(prizeButton.gameObject, null, false, Clip("Take 001", 0.5f));
+		coinBar.gachaBoxAnimation = Anim(Go("Prize Box", prizeButton.transform), "Take 001", false, Clip("Take 001", 0.5f));
 		prizeButton.gameObject.SetActive(false);
 
 		foreach (ButtonController b in new[] { prizeButton, Button("Play Button", t, 0, -2.5f, Tab.tab, Fn.play) }) {
