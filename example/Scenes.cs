@@ -63,7 +63,9 @@ public static class Scenes
 		musicController.music_Xmas = Sound("music_xmas", 60);
 
 		GameObject environment = Go("Environment Sound", null);
-		environment.AddComponent<EnviromentSoundController>().audioToMute = Audio(environment, Sound("environment", 30), true);
+		AudioSource environmentSource = Audio(environment, Sound("environment", 30), true);
+		environmentSource.mute = true;
+		environment.AddComponent<EnviromentSoundController>().audioToMute = environmentSource;
 
 		// Camera, and what rides up with it.
 		GameObject cameraObject = Go("Main Camera", null, 0, 5, -10);

@@ -54,7 +54,7 @@ public sealed class Game : IDisposable
 		return child.gameObject;
 	}
 
-	public static T Get<T>(string name) where T : class { return Host.Find(name).GetComponent<T>(); }
+	public static T Get<T>(string name) where T : class { return Obj(name).GetComponent<T>(); }
 
 	public void Dispose()
 	{
