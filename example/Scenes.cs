@@ -544,6 +544,7 @@ public static class Scenes
 		else {
 			Box(platform, false, 4, 0.5f);
 		}
+		platform.AddComponent<PlatformResetController>().presentToRandom = new List<GameObject>();
 		Go("End Point", platform.transform, 0, 6, 0);
 		Box(Go("Collision Trigger", platform.transform, 0, 0.5f, 0), true, 4, 0.5f);
 		if (name == "platform_spring") {
@@ -581,9 +582,8 @@ public static class Scenes
 	{
 		GameObject platform = Platform(set, "platform_normal", false);
 		platform.name = "platform_gift";
-		PlatformResetController reset = platform.AddComponent<PlatformResetController>();
+		PlatformResetController reset = platform.GetComponent<PlatformResetController>();
 		reset.presentSpawnChance = 100;
-		reset.presentToRandom = new List<GameObject>();
 		for (int i = 0; i < 2; i++) {
 			GameObject present = Go("platform_present", platform.transform, i * 2 - 1, 1, 0);
 			present.tag = "Rotate Trigger";

@@ -9,8 +9,7 @@ public class PlatformCollision: MonoBehaviour {
 	//Max angle for the collision detection
 
 	void Start () { 
-		// Mathf.Cos takes radians, so the 45 here is read as 45 radians, not degrees.
-		float maxAngleCos = Mathf.Cos(maxAngle); 
+		float maxAngleCos = Mathf.Cos(maxAngle * Mathf.Deg2Rad); 
 
 		MeshCollider collider = GetComponent (typeof(MeshCollider)) as MeshCollider; 
 		if (collider == null) { 

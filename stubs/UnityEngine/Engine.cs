@@ -57,7 +57,7 @@ namespace UnityEngine
 			loading.Clear();
 			foreach (GameObject go in objects.ToArray()) {
 				if (go.IsPrefab) { objects.Remove(go); }
-				else if (!go.transform.root.gameObject.keepOnLoad && go.transform.parent == null) { Kill(go); }
+				else if (!go.keepOnLoad && go.transform.parent == null) { Kill(go); }
 			}
 			objects.RemoveAll(go => go.destroyed);
 			sceneName = name;

@@ -35,6 +35,7 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component).gameObject;
+			go.keepOnLoad = true;
 			go.transform.root.gameObject.keepOnLoad = true;
 		}
 	}
