@@ -174,7 +174,18 @@ namespace UnityEngine
 				mb.awoken = true;
 				Call(mb, "Awake", null);
 			}
-			if (mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) { Call(mb, "OnEnable", null); }
+			if (mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed && !mb.live) {
+				mb.live = true;
+				Call(mb, "OnEnable", null);
+			}
+		}
+
+		internal static void Sleep(MonoBehaviour mb)
+		{
+			if (mb.live) {
+				mb.live = false;
+				Call(mb, "OnDisable", null);
+			}
 		}
 
 		static void AwakenOne(GameObject go)
@@ -198,7 +209,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.components.ToArray()) {
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && mb.enabled && mb.awoken) { Call(mb, "OnDisable", null); }
+				if (mb != null) { Sleep(mb); }
 			}
 			foreach (Transform child in go.transform.children.ToArray()) {
 				if (child.gameObject.activeSelf) { Disable(child.gameObject); }
@@ -216,7 +227,7 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go == null) {
 				Component c = (Component)obj;
-				if (c is MonoBehaviour && c.gameObject.activeInHierarchy && ((MonoBehaviour)c).enabled) { Call(c, "OnDisable", null); }
+				if (c is MonoBehaviour) { Sleep((MonoBehaviour)c); }
 				Call(c, "OnDestroy", null);
 				c.gameObject.components.Remove(c);
 				c.destroyed = true;

@@ -184,7 +184,7 @@ namespace UnityEngine
 				if (isEnabled == value) { return; }
 				isEnabled = value;
 				if (this is MonoBehaviour && gameObject.activeInHierarchy && !gameObject.IsPrefab && !Engine.building) {
-					if (value) { Engine.Wake(this); } else { Engine.Call(this, "OnDisable", null); }
+					if (value) { Engine.Wake(this); } else { Engine.Sleep((MonoBehaviour)this); }
 				}
 			}
 		}
@@ -194,6 +194,7 @@ namespace UnityEngine
 	{
 		internal bool awoken;
 		internal bool started;
+		internal bool live;
 		internal readonly List<IEnumerator> coroutines = new List<IEnumerator>();
 
 		public Coroutine StartCoroutine(IEnumerator routine)

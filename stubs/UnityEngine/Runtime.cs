@@ -81,6 +81,12 @@ namespace UnityEngine
 			pendingEscape = false;
 			touch = pendingTouch;
 			pendingTouch = null;
+			if (touch.HasValue) {
+				// The first finger also drives the mouse, as on the phone.
+				mousePosition = pendingPosition = touch.Value.position;
+				if (touch.Value.phase == TouchPhase.Began) { down = held = true; }
+				if (touch.Value.phase == TouchPhase.Ended || touch.Value.phase == TouchPhase.Canceled) { up = true; held = false; }
+			}
 		}
 
 		internal static void EndFrame() { down = up = escape = false; touch = null; }
