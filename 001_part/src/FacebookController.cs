@@ -266,8 +266,7 @@ public class FacebookController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Repeats a share that was waiting for login. No plugin event calls this here;
-	/// sessionOpenedEvent only logs.
+	/// Repeats a share that was waiting for login.
 	/// </summary>
 	void sessionOpened()
 	{
@@ -312,6 +311,7 @@ public class FacebookController : MonoBehaviour {
 	void sessionOpenedEvent()
 	{
 		GuiTextDebug.debug( "Successfully logged in to Facebook" );
+		sessionOpened();
 	}
 		
 	void loginFailedEvent( P31Error error )
