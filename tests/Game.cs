@@ -56,9 +56,11 @@ public sealed class Game : IDisposable
 
 	public static T Get<T>(string name) where T : class { return Obj(name).GetComponent<T>(); }
 
+	// Every start ends with no script having thrown.
 	public void Dispose()
 	{
 		host.End();
 		Console.SetOut(console);
+		Assert.DoesNotContain(Log.Split('\n'), line => line.StartsWith("Error: "));
 	}
 }
