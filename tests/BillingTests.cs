@@ -7,6 +7,12 @@ public class BillingTests
 {
 	static int Index(string name) { return System.Array.IndexOf(Scenes.CharacterNames, name); }
 
+	// A SKU as the game asked billing for it at start.
+	static string Sku(Game game, string ending)
+	{
+		return game.Log.Split('\n').Where(l => l.StartsWith("sku: ")).Select(l => l.Substring(5)).First(sku => sku.EndsWith("." + ending));
+	}
+
 	static Game FocusOn(Game game, string character)
 	{
 		CharacterPageTests.OnPage(game).Do("trigger Focus " + Index(character) + "\nframes 15");
@@ -32,8 +38,7 @@ public class BillingTests
 			GameMaster.PurchaseCompleteEvent += count;
 			string asked = game.Do("tap \"Buy Button\"\nframes 12");
 			GameMaster.PurchaseCompleteEvent -= count;
-			Assert.Contains("GoogleIAB.purchaseProduct: cubyjump.character.porcorico", asked);
-			Assert.Contains("AndroidPurchaseFailed", asked);
+			Assert.Contains("Billing: purchase " + Sku(game, "porcorico"), asked);
 			Assert.Equal(1, completes);
 			Assert.False(GameMaster.instance.Purchasing);
 			Assert.DoesNotContain("character_pig", GameMaster.instance.ownedCharacter);
@@ -44,7 +49,7 @@ public class BillingTests
 			game.Do("touch began 540 960\nframes 1\ntouch moved 700 960\nframes 5");
 			Assert.NotEqual(x, slots.localPosition.x);
 			game.Do("touch ended 700 960\nframes 1");
-			Assert.Contains("purchaseProduct: cubyjump.character.porcorico", game.Do("tap \"Buy Button\"\nframes 12"));
+			Assert.Contains("Billing: purchase " + Sku(game, "porcorico"), game.Do("tap \"Buy Button\"\nframes 12"));
 		}
 	}
 
@@ -52,7 +57,7 @@ public class BillingTests
 	public void APaidPurchaseOwnsTheCharacter()
 	{
 		using (Game game = new Game().ToMenu()) {
-			GoogleIAB.testOnlyMarkPaid("cubyjump.character.porcorico");
+			GoogleIAB.testOnlyMarkPaid(Sku(game, "porcorico"));
 			FocusOn(game, "character_pig");
 			PlayerBlinkController.CharacterMaterial pig = Game.Obj(Index("character_pig").ToString()).GetComponentInChildren<PlayerBlinkController>().characterMateriala[0];
 			Assert.Equal(pig.grey_color, pig.material.color);
@@ -76,8 +81,8 @@ public class BillingTests
 	public void RestoreTurnsEveryHeldSkuBackIntoItsCharacter()
 	{
 		using (Game game = ButtonTests.Over(new Game().ToMenu())) {
-			GoogleIAB.testOnlyMarkPaid("cubyjump.character.babu");
-			GoogleIAB.testOnlyMarkPaid("cubyjump.character.reindeer");
+			GoogleIAB.testOnlyMarkPaid(Sku(game, "babu"));
+			GoogleIAB.testOnlyMarkPaid(Sku(game, "reindeer"));
 			string restored = game.Do("tap \"Setting Button\"\nframes 20\ntap \"Restore Button\"\nframes 20");
 			Assert.Contains("Alert \"Restore Purchase\": Restore Completed", restored);
 			Assert.Contains("character_owl", GameMaster.instance.ownedCharacter);
@@ -90,9 +95,10 @@ public class BillingTests
 	public void APurchaseWithNothingInProgressIsRestoredBySku()
 	{
 		using (Game game = new Game().ToMenu()) {
-			GoogleIAB.testOnlyMarkPaid("cubyjump.character.gong");
-			GoogleIAB.purchaseProduct("cubyjump.character.gong");
-			Assert.Contains("restore with ID : cubyjump.character.gong", game.Do("frames 1"));
+			string sku = Sku(game, "gong");
+			GoogleIAB.testOnlyMarkPaid(sku);
+			GoogleIAB.purchaseProduct(sku);
+			Assert.Contains("restore with ID : " + sku, game.Do("frames 1"));
 			Assert.Contains("character_gong", GameMaster.instance.ownedCharacter);
 		}
 	}

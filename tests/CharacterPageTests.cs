@@ -125,7 +125,7 @@ public class CharacterPageTests
 			OnPage(game);
 			Focus(game, Index("character_pumpkin").ToString());
 			string picked = game.Do("tap \"Pick Button\"\nframes 20\nstate");
-			Assert.Contains("Flurry: Pick Character Picked=character_pumpkin", picked);
+			Assert.Contains("Analytics: Pick Character Picked=character_pumpkin", picked);
 			Assert.Contains("status=MainMenu", picked);
 			Assert.Contains("character=character_pumpkin", picked);
 			Assert.False(Game.Obj("UI/Character Page").activeSelf);

@@ -99,8 +99,8 @@ public class CoinTests
 			PlatformPresentController present = Present();
 			present.ResetPresent();
 			string opened = game.Do("trigger PlayerCollider platform_present\nframes 1");
-			Assert.Contains("Flurry: Get Present", opened);
-			Assert.Contains("Flurry: Present Give Coins", opened);
+			Assert.Contains("Analytics: Get Present", opened);
+			Assert.Contains("Analytics: Present Give Coins", opened);
 			Assert.Contains("present_explode", Game.Get<AudioSource>("Player").playedClips);
 			Assert.InRange(Time.timeScale, 0.08f, 0.081f);
 			Assert.Equal(Time.timeScale, BackgroundMusicController.instance.GetAudioSource().pitch, 3);
@@ -139,7 +139,7 @@ public class CoinTests
 				present.ResetPresent();
 				game.Do("trigger PlayerCollider platform_present\nframes 1");
 			}
-			Assert.Contains("Flurry: Present Change Character", game.Log);
+			Assert.Contains("Analytics: Present Change Character", game.Log);
 			Assert.Contains(GameMaster.instance.CurrentCharacterInUsed, GameMaster.instance.ownedCharacter);
 			Assert.Equal(GameMaster.instance.CurrentCharacterInUsed, Game.Obj("Player").GetComponentInChildren<PlayerBlinkController>().name);
 			Assert.Equal(saved, GameMaster.instance.CurrentCharacter);

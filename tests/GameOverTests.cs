@@ -19,7 +19,7 @@ public class GameOverTests
 		using (Game game = new Game().ToMenu()) {
 			RunTo(game, 20.5f);
 			string over = game.Do("trigger PlayerCollider \"Dead Line\"\nframes 1\nstate");
-			Assert.Contains("Flurry: Game Over Score=5", over);
+			Assert.Contains("Analytics: Game Over Score=5", over);
 			Assert.Contains("status=GameOver score=5 best=5", over);
 			Assert.True(Game.Obj("UI/Game Over Page").activeSelf);
 			Assert.False(Game.Obj("UI/Pause Button").activeSelf);
@@ -37,7 +37,7 @@ public class GameOverTests
 		string prefs = Game.NewPrefs();
 		using (Game game = new Game("--prefs", prefs).ToMenu()) {
 			RunTo(game, 40.5f);
-			Assert.Contains("PlayGameServices.submitScore: YOUR_LEADERBOARD_ID 10", game.Do("trigger PlayerCollider \"Dead Line\"\nframes 1"));
+			Assert.Contains("Game services: score YOUR_LEADERBOARD_ID 10", game.Do("trigger PlayerCollider \"Dead Line\"\nframes 1"));
 			game.Do("frames 100\ntap \"Play Button\"\nframes 100");
 			Assert.Contains("score=0 best=10", game.Do("state"));
 			RunTo(game, 20.5f);
@@ -49,7 +49,7 @@ public class GameOverTests
 			RunTo(game, 60.5f);
 			string over = game.Do("trigger PlayerCollider \"Dead Line\"\nframes 1\nstate");
 			Assert.Contains("best=15", over);
-			Assert.DoesNotContain("submitScore", over);
+			Assert.DoesNotContain("Game services: score", over);
 		}
 	}
 

@@ -91,7 +91,7 @@ public class PauseAndSettingsTests
 		string prefs = Game.NewPrefs();
 		using (Game game = OnSettingPage(prefs)) {
 			AudioSource music = BackgroundMusicController.instance.GetAudioSource();
-			Assert.Contains("Flurry: Music Muted", game.Do("tap \"Music Toggle\"\nframes 20"));
+			Assert.Contains("Analytics: Music Muted", game.Do("tap \"Music Toggle\"\nframes 20"));
 			Assert.True(music.mute);
 			Assert.Equal("isOff", PlayerPrefs.GetString("musicIsOn"));
 			game.Do("tap \"Music Toggle\"\nframes 20");
@@ -99,7 +99,7 @@ public class PauseAndSettingsTests
 			Assert.True(music.isPlaying);
 			Assert.Equal("isOn", PlayerPrefs.GetString("musicIsOn"));
 
-			Assert.Contains("Flurry: Sound Muted", game.Do("tap \"Sound Toggle\"\nframes 20"));
+			Assert.Contains("Analytics: Sound Muted", game.Do("tap \"Sound Toggle\"\nframes 20"));
 			Assert.True(EnviromentSoundController.instance.GetAudioSource().mute);
 			Assert.True(Game.Get<MuteSoundEvent>("Button Sound").audioToMute.mute);
 			Assert.Equal("isOff", PlayerPrefs.GetString("soundIsOn"));
@@ -128,7 +128,7 @@ public class PauseAndSettingsTests
 			Assert.True(EnviromentSoundController.instance.GetAudioSource().mute);
 			Assert.Equal("SetAsOff", Game.Get<Animation>("UI/Setting Page/Music Toggle").playedClips.Last());
 			Assert.DoesNotContain("SetAsOff", Game.Get<Animation>("UI/Setting Page/Quality Toggle").playedClips);
-			Assert.Contains("Flurry: Sound Unmuted", game.Do("tap \"Sound Toggle\"\nframes 20"));
+			Assert.Contains("Analytics: Sound Unmuted", game.Do("tap \"Sound Toggle\"\nframes 20"));
 			Assert.False(EnviromentSoundController.instance.GetAudioSource().mute);
 		}
 	}

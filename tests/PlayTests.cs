@@ -153,7 +153,7 @@ public class PlayTests
 			Assert.Contains("status=MainMenu", game.Do("state"));
 			player.position = new Vector3(0, 8.1f, 0);
 			string started = game.Do("frames 2\nstate");
-			Assert.Contains("Flurry: Start Game Character Used=", started);
+			Assert.Contains("Analytics: Start Game Character Used=", started);
 			Assert.Contains("status=InGame score=2 ", started);
 			Assert.False(Game.Obj("UI/Character Button").activeSelf);
 			Assert.NotNull(GameObject.Find("Pause Button"));

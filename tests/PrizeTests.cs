@@ -43,7 +43,7 @@ public class PrizeTests
 			Assert.NotNull(GameObject.Find("name_" + prize + "(Clone)"));
 			Assert.Contains(prize, GameMaster.instance.ownedCharacter);
 			Assert.True(Game.Obj("UI/Gachapon Page/New").activeSelf);
-			Assert.Contains("PlayGameServices.unlockAchievement: ACHIEVEMENT_ID_FIRST_CHARACTER", drawn);
+			Assert.Contains("Game services: achievement ACHIEVEMENT_ID_FIRST_CHARACTER", drawn);
 			Assert.DoesNotContain("ACHIEVEMENT_ID_5_CHARACTERS", drawn);
 			Assert.NotNull(GameObject.Find("Confetti(Clone)"));
 			Assert.True(Game.Obj("UI/Gachapon Page/Gacha Pick Button").activeSelf);
@@ -72,7 +72,7 @@ public class PrizeTests
 			Assert.True(Game.Obj("UI/Gachapon Page/Try Again").activeSelf);
 			Assert.False(Game.Obj("UI/Gachapon Page/New").activeSelf);
 			Assert.Equal(owned, GameMaster.instance.ownedCharacter.Count);
-			Assert.DoesNotContain("unlockAchievement", drawn);
+			Assert.DoesNotContain("Game services: achievement", drawn);
 			Assert.Contains("coins=400", game.Do("state"));
 		}
 	}

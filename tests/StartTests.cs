@@ -35,8 +35,8 @@ public class StartTests
 			Assert.Contains("scene=Loading", loading);
 			string menu = game.Do("frames 30\nstate");
 			Assert.Contains("state: scene=MainGame status=MainMenu score=0 best=0 coins=0 runcoins=0", menu);
-			Assert.Contains("PlayGameServices: signed in", menu);
-			Assert.Contains("Flurry session started", menu);
+			Assert.Contains("Game services: signed in", menu);
+			Assert.Contains("Analytics session started", menu);
 			Assert.Contains("queryInventorySucceededEvent. total purchases: 0", game.Log);
 			Assert.Equal(Game.Get<BackgroundMusicController>("Background Music").music_Origin, BackgroundMusicController.instance.GetAudioSource().clip);
 			Assert.True(BackgroundMusicController.instance.GetAudioSource().isPlaying);
@@ -73,10 +73,10 @@ public class StartTests
 	public void OfflineSubmitsNoScoreAtStart()
 	{
 		using (Game online = new Game().ToMenu()) {
-			Assert.Contains("PlayGameServices.submitScore", online.Log);
+			Assert.Contains("Game services: score", online.Log);
 		}
 		using (Game offline = new Game("--offline").ToMenu()) {
-			Assert.DoesNotContain("PlayGameServices.submitScore", offline.Log);
+			Assert.DoesNotContain("Game services: score", offline.Log);
 		}
 	}
 

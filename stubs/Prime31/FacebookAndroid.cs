@@ -39,7 +39,7 @@ namespace Prime31
 
 		public static void login()
 		{
-			Debug.Log("Facebook: login");
+			Debug.Log("Social: login");
 			sessionValid = true;
 			StubDispatcher.Post(FacebookManager.SessionOpened);
 		}
@@ -48,7 +48,7 @@ namespace Prime31
 
 		public static void showDialog(string dialogType, Dictionary<string, string> options)
 		{
-			Debug.Log("Facebook dialog " + dialogType + ": " + string.Join(" | ", options.Select(p => p.Key + "=" + p.Value)));
+			Debug.Log("Social dialog " + dialogType + ": " + string.Join(" | ", options.Select(p => p.Key + "=" + p.Value)));
 			StubDispatcher.Post(() => FacebookManager.DialogCompleted(dialogType));
 		}
 	}

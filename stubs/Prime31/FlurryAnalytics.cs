@@ -7,13 +7,13 @@ namespace Prime31
 {
 	public static class FlurryAnalytics
 	{
-		public static void startSession(string apiKey, bool enableCrashReporting) { Debug.Log("Flurry session started"); }
+		public static void startSession(string apiKey, bool enableCrashReporting) { Debug.Log("Analytics session started"); }
 
-		public static void logEvent(string eventName, bool isTimed) { Debug.Log("Flurry: " + eventName); }
+		public static void logEvent(string eventName, bool isTimed) { Debug.Log("Analytics: " + eventName); }
 
 		public static void logEvent(string eventName, Dictionary<string, string> parameters, bool isTimed)
 		{
-			Debug.Log("Flurry: " + eventName + " " + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)));
+			Debug.Log("Analytics: " + eventName + " " + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)));
 		}
 	}
 }

@@ -9,14 +9,14 @@ namespace Prime31
 	{
 		public string productId;
 
-		public override string ToString() { return "<GooglePurchase> productId: " + productId; }
+		public override string ToString() { return "purchase: " + productId; }
 	}
 
 	public class GoogleSkuInfo
 	{
 		public string productId;
 
-		public override string ToString() { return "<GoogleSkuInfo> productId: " + productId; }
+		public override string ToString() { return "sku: " + productId; }
 	}
 
 	public static class GoogleIABManager
@@ -43,7 +43,7 @@ namespace Prime31
 
 		public static void init(string publicKey)
 		{
-			Debug.Log("GoogleIAB.init");
+			Debug.Log("Billing: init");
 			StubDispatcher.Post(GoogleIABManager.BillingSupported);
 		}
 
@@ -60,7 +60,7 @@ namespace Prime31
 
 		public static void purchaseProduct(string sku)
 		{
-			Debug.Log("GoogleIAB.purchaseProduct: " + sku);
+			Debug.Log("Billing: purchase " + sku);
 			if (paid.Contains(sku)) {
 				StubDispatcher.Post(() => GoogleIABManager.PurchaseSucceeded(new GooglePurchase { productId = sku }));
 			}

@@ -26,20 +26,20 @@ namespace Prime31
 
 		public static void authenticate()
 		{
-			Debug.Log("PlayGameServices: signed in");
+			Debug.Log("Game services: signed in");
 			signedIn = true;
 			StubDispatcher.Post(() => GPGManager.Authenticated("player"));
 		}
 
 		public static void submitScore(string leaderboardId, long score)
 		{
-			Debug.Log("PlayGameServices.submitScore: " + leaderboardId + " " + score);
+			Debug.Log("Game services: score " + leaderboardId + " " + score);
 			Dictionary<string, object> report = new Dictionary<string, object> { { "score", score } };
 			StubDispatcher.Post(() => GPGManager.ScoreSubmitted(leaderboardId, report));
 		}
 
-		public static void showLeaderboard(string leaderboardId) { Debug.Log("PlayGameServices.showLeaderboard: " + leaderboardId); }
+		public static void showLeaderboard(string leaderboardId) { Debug.Log("Game services: leaderboard " + leaderboardId); }
 
-		public static void unlockAchievement(string achievementId, bool showsCompletionNotification) { Debug.Log("PlayGameServices.unlockAchievement: " + achievementId); }
+		public static void unlockAchievement(string achievementId, bool showsCompletionNotification) { Debug.Log("Game services: achievement " + achievementId); }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's built-in components: camera, physics, rendering, animation and audio.
+// Stand-in for the engine's built-in components: camera, physics, rendering, animation and audio.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player loop: scenes, messages, the frame, cloning and contacts.
+// Stand-in for the engine's player loop: scenes, messages, the frame, cloning and contacts.
 // The example host drives it; the game's scripts never call it.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's value types: vectors, rotations, colours, rects, rays and the maths helpers.
+// Stand-in for the engine's value types: vectors, rotations, colours, rects, rays and the maths helpers.
 using System;
 using System.Globalization;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour.
+// Stand-in for the engine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour.
 using System;
 using System.Collections;
 using System.Collections.Generic;

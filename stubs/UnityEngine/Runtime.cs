@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's runtime services: time, input, log, application, screen, prefs, settings, GUI, WWW.
+// Stand-in for the engine's runtime services: time, input, log, application, screen, prefs, settings, GUI, WWW.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Transform: a real hierarchy with local and world poses.
+// Stand-in for the engine's Transform: a real hierarchy with local and world poses.
 using System.Collections;
 using System.Collections.Generic;
 
