@@ -87,7 +87,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public bool isKinematic;
 		readonly List<GameObject> grounds = new List<GameObject>();
 
 		public void AddForce(Vector3 force, ForceMode mode)
@@ -104,7 +103,6 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (isKinematic) { return; }
 			grounds.RemoveAll(g => g == null || !g.activeInHierarchy);
 			if (velocity.y > 0) { grounds.Clear(); }
 			if (useGravity && grounds.Count == 0) { velocity += Physics.gravity * dt; }
@@ -117,7 +115,6 @@ namespace UnityEngine
 			Rigidbody r = (Rigidbody)source;
 			velocity = r.velocity;
 			useGravity = r.useGravity;
-			isKinematic = r.isKinematic;
 		}
 	}
 
@@ -242,8 +239,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return states.Values.Any(s => s.playing); } }
-		public bool IsPlaying(string name) { return this[name].playing; }
-		public string playingClip { get { AnimationState s = states.Values.FirstOrDefault(x => x.playing); return s != null ? s.name : null; } }
 
 		public bool Play() { return clip != null && Play(clip); }
 		public bool Play(string name)
@@ -264,7 +259,6 @@ namespace UnityEngine
 		{
 			foreach (AnimationState s in states.Values) { s.playing = false; s.time = 0; }
 		}
-		public void Stop(string name) { this[name].playing = false; this[name].time = 0; }
 
 		internal void OnAlive()
 		{

@@ -19,7 +19,6 @@ namespace UnityEngine
 		internal static readonly List<AsyncOperation> loading = new List<AsyncOperation>();
 
 		public static string sceneName { get; private set; }
-		public static int frameCount { get; private set; }
 
 		// Ends every object of an earlier run and sets the clocks and input back, as a new start of the player does.
 		public static void Reset()
@@ -33,7 +32,6 @@ namespace UnityEngine
 			pendingScene = null;
 			loading.Clear();
 			sceneName = null;
-			frameCount = 0;
 			Time.Reset();
 			Input.Reset();
 			GUI.Reset();
@@ -72,18 +70,18 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			frameCount++;
 			Input.BeginFrame();
 			Time.BeginFrame();
 			List<GameObject> live = objects.Where(go => !go.destroyed && !go.IsPrefab && go.activeInHierarchy).ToList();
+			List<MonoBehaviour> behaviours = Components<MonoBehaviour>(live);
 			foreach (Rigidbody body in Components<Rigidbody>(live)) { body.Step(Time.deltaTime); }
-			foreach (MonoBehaviour mb in Behaviours(live)) {
+			foreach (MonoBehaviour mb in behaviours) {
 				if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start", null); }
 			}
-			foreach (MonoBehaviour mb in Behaviours(live)) {
+			foreach (MonoBehaviour mb in behaviours) {
 				if (mb.started && Alive(mb)) { Call(mb, "Update", null); }
 			}
-			foreach (MonoBehaviour mb in Behaviours(live)) {
+			foreach (MonoBehaviour mb in behaviours) {
 				if (!Alive(mb)) { continue; }
 				foreach (IEnumerator routine in mb.coroutines.ToArray()) {
 					if (!Alive(mb)) { break; }
@@ -93,7 +91,7 @@ namespace UnityEngine
 			foreach (Animation anim in Components<Animation>(live)) { anim.Advance(Time.deltaTime); }
 			foreach (AudioSource audio in Components<AudioSource>(live)) { audio.Advance(Time.unscaledDeltaTime); }
 			GUI.BeginFrame();
-			foreach (MonoBehaviour mb in Behaviours(live)) {
+			foreach (MonoBehaviour mb in behaviours) {
 				if (mb.started && Alive(mb)) { Call(mb, "OnGUI", null); }
 			}
 			Input.EndFrame();
@@ -109,12 +107,7 @@ namespace UnityEngine
 			if (pendingScene != null) { LoadScene(pendingScene); }
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours(List<GameObject> live)
-		{
-			return Components<MonoBehaviour>(live).ToList();
-		}
-
-		static IEnumerable<T> Components<T>(List<GameObject> live) where T : Component
+		static List<T> Components<T>(List<GameObject> live) where T : Component
 		{
 			return live.SelectMany(go => go.components.OfType<T>()).ToList();
 		}
@@ -342,29 +335,12 @@ namespace UnityEngine
 		{
 			object arg = collision ? (object)new Collision(other) : other.GetComponent<Collider>();
 			to.SendMessage(message, arg);
-			for (Transform t = to.transform.parent; t != null; t = t.parent) {
-				if (t.GetComponent<Rigidbody>() != null) {
-					if (to.GetComponent<Rigidbody>() == null) { t.gameObject.SendMessage(message, arg); }
-					break;
-				}
-			}
-			if (collision && message == "OnCollisionEnter") {
-				Rigidbody body = to.GetComponent<Rigidbody>() ?? FindBody(to);
-				if (body != null) { body.Land(other); }
-			}
-			if (collision && message == "OnCollisionExit") {
-				Rigidbody body = to.GetComponent<Rigidbody>() ?? FindBody(to);
-				if (body != null) { body.Leave(other); }
-			}
-		}
-
-		static Rigidbody FindBody(GameObject go)
-		{
-			for (Transform t = go.transform.parent; t != null; t = t.parent) {
-				Rigidbody body = t.GetComponent<Rigidbody>();
-				if (body != null) { return body; }
-			}
-			return null;
+			Rigidbody body = null;
+			for (Transform t = to.transform; t != null && body == null; t = t.parent) { body = t.GetComponent<Rigidbody>(); }
+			if (body == null) { return; }
+			if (body.gameObject != to) { body.gameObject.SendMessage(message, arg); }
+			if (message == "OnCollisionEnter") { body.Land(other); }
+			if (message == "OnCollisionExit") { body.Leave(other); }
 		}
 
 		// A body placed at rest on the ground the scene puts it on.

@@ -101,14 +101,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponents<T>() where T : class
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in components) {
-				if (c is T) { list.Add(c as T); }
-			}
-			return list.ToArray();
-		}
 		public T GetComponentInChildren<T>() where T : class
 		{
 			if (!activeInHierarchy && !IsPrefab) { return null; }

@@ -14,15 +14,13 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get { return 1f / 60f; } }
-		public static float time { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 
-		internal static void Reset() { timeScale = 1f; time = 0; timeSinceLevelLoad = 0; deltaTime = 0; }
+		internal static void Reset() { timeScale = 1f; timeSinceLevelLoad = 0; deltaTime = 0; }
 
 		internal static void BeginFrame()
 		{
 			deltaTime = timeScale / 60f;
-			time += deltaTime;
 			timeSinceLevelLoad += deltaTime;
 		}
 	}
@@ -33,7 +31,6 @@ namespace UnityEngine
 	{
 		public Vector2 position;
 		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	public enum KeyCode { None = 0, Escape = 27 }
@@ -95,7 +92,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
@@ -107,7 +103,6 @@ namespace UnityEngine
 		internal bool done;
 
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0.9f; } }
 		public bool allowSceneActivation = true;
 	}
 
@@ -116,7 +111,6 @@ namespace UnityEngine
 		public static int targetFrameRate;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool quitRequested { get; private set; }
-		public static string loadedLevelName { get { return Engine.sceneName; } }
 
 		internal static void Reset() { quitRequested = false; }
 
