@@ -141,8 +141,7 @@ public static class Scenes
 		foreach (GameObject page in new[] { gameOverPage, settingPage, characterPage, gachaponPage, unlockPage }) { page.SetActive(false); }
 
 		Theme(background);
-		Player(cameraBehaviour, pauseMenu, pauseButton, gameOverPage, characterButton, characterPage, maxPower);
-		Course(coinPoint);
+		Course(Player(cameraBehaviour, pauseMenu, pauseButton, gameOverPage, characterButton, characterPage, maxPower));
 	}
 
 	static GameObject GameOverPage(Transform uiRoot, AdjustAspectRatio adjust, List<GameObject> digits, GameMaster gm, GameObject settingPage, GameObject gachaponPage, GameObject unlockPage)
@@ -397,7 +396,8 @@ public static class Scenes
 		};
 	}
 
-	static void Player(CameraBehaviour cameraBehaviour, GameObject pauseMenu, GameObject pauseButton, GameObject gameOverPage, GameObject characterButton, GameObject characterPage, GameObject maxPower)
+	// The player, on the floor it starts on, which it returns.
+	static GameObject Player(CameraBehaviour cameraBehaviour, GameObject pauseMenu, GameObject pauseButton, GameObject gameOverPage, GameObject characterButton, GameObject characterPage, GameObject maxPower)
 	{
 		GameObject floor = Go("Start Floor", null, 0, -1, 0);
 		floor.tag = "Platform";
@@ -461,6 +461,7 @@ public static class Scenes
 		p.moveUpPivot = GameObject.FindGameObjectWithTag("Move Up Pivot").transform;
 		p.layer_UI = 1 << UiLayer;
 		p.TitleAnimation = Anim(Go("Title", null, 0, 8, 0), null, false, Clip("Take 001", 1f));
+		return floor;
 	}
 
 	static GameObject CoinBurst()
@@ -481,12 +482,11 @@ public static class Scenes
 	}
 
 	// The climbing course: the platform set, collectibles and the scenery.
-	static void Course(GameObject coinPoint)
+	static void Course(GameObject floor)
 	{
 		GameObject platforms = Go("Platforms", null);
 		platforms.AddComponent<AllRandomPlatformSingleton>().allPlatformPrefab = PlatformSet();
 
-		GameObject floor = GameObject.Find("Start Floor");
 		for (int i = 0; i < 2; i++) {
 			GameObject star = Go("Star " + i, null, i * 2 - 2, 0, 0);
 			GameObject starBody = Go("Star Body", star.transform);
@@ -503,10 +503,7 @@ public static class Scenes
 			Box(bottom, true, 0.5f, 0.2f);
 			enemy.collisionTrigger = bottom.AddComponent<EnemyCollisionTriggerBottom>();
 		}
-		GameObject heart = Go("Heart", null, 3, 2, 0);
-		GameObject heartBody = Go("Heart Body", heart.transform);
-		Box(heartBody, true, 1, 1);
-		heartBody.AddComponent<CurrenyHearthController>().coinParent = heart;
+		Heart(Go("Heart", null, 3, 2, 0));
 		GameObject rainbowStar = Go("Rainbow Star", null, -3, 6, 5);
 		Anim(rainbowStar, "Take 001", true, Clip("Take 001", 1f));
 		rainbowStar.AddComponent<RandomAnimationFrameRainbowStar>();
@@ -519,10 +516,7 @@ public static class Scenes
 		GameObject generatorObject = Go("Platform Generator", set.transform);
 		Box(generatorObject, true, 40, 1);
 		PlatformGenerator generator = generatorObject.AddComponent<PlatformGenerator>();
-		GameObject heartPrefab = Engine.Prefab("Coin Heart");
-		GameObject heartBody = Go("Heart Body", heartPrefab.transform);
-		Box(heartBody, true, 1, 1);
-		heartBody.AddComponent<CurrenyHearthController>().coinParent = heartPrefab;
+		GameObject heartPrefab = Heart(Engine.Prefab("Coin Heart"));
 		generator.allLevel = new List<PlatformGenerator.AllPlatform> {
 			new PlatformGenerator.AllPlatform { name = "easy", unlockScore = 0, startingChance = 100, maxChance = 100, platform = new List<GameObject> {
 				Platform(set, "platform_normal", true), Platform(set, "platform_normal", false), Platform(set, "platform_spring", false),
@@ -530,7 +524,24 @@ public static class Scenes
 			new PlatformGenerator.AllPlatform { name = "hard", unlockScore = 10, startingChance = 20, maxChance = 60, platform = new List<GameObject> {
 				Platform(set, "platform_treadmill_L", false), Platform(set, "platform_treadmill_R", false), Platform(set, "platform_spring", false) } }
 		};
+		GameObject flower = Engine.Prefab("Flower");
+		Box(flower, true, 0.5f, 0.5f);
+		Anim(flower, null, false, Clip("Take 001", 0.5f));
+		flower.AddComponent<FlowerBehaviour>();
+		foreach (PlatformGenerator.AllPlatform level in generator.allLevel) {
+			foreach (GameObject platform in level.platform) {
+				Go("Flower Spot", platform.transform, 1, 0.5f, 0).AddComponent<GenerateFlower>().flowerPrefab = flower;
+			}
+		}
 		return set;
+	}
+
+	static GameObject Heart(GameObject heart)
+	{
+		GameObject body = Go("Heart Body", heart.transform);
+		Box(body, true, 1, 1);
+		body.AddComponent<CurrenyHearthController>().coinParent = heart;
+		return heart;
 	}
 
 	static GameObject Platform(GameObject set, string name, bool faceFilter)
@@ -553,12 +564,6 @@ public static class Scenes
 		if (name.StartsWith("platform_treadmill")) {
 			platform.AddComponent<PlatformTreadmillSlowMotion>().thisAudio = Audio(platform, Sound("treadmill", 2), true);
 		}
-		GameObject flowerSpot = Go("Flower Spot", platform.transform, 1, 0.5f, 0);
-		GameObject flower = Engine.Prefab("Flower");
-		Box(flower, true, 0.5f, 0.5f);
-		Anim(flower, null, false, Clip("Take 001", 0.5f));
-		flower.AddComponent<FlowerBehaviour>();
-		flowerSpot.AddComponent<GenerateFlower>().flowerPrefab = flower;
 		return platform;
 	}
 
