@@ -97,6 +97,17 @@ public class Host
 	{
 		List<string> a = Split(line);
 		if (a.Count == 0) { return; }
+		try {
+			Act(a, line);
+		}
+		catch (Exception e) when (e is FormatException || e is ArgumentException) {
+			Console.WriteLine("bad command: " + line + " (" + (e is ArgumentOutOfRangeException ? "too few arguments" : e.Message) + ")");
+		}
+		if (Application.quitRequested) { End(); }
+	}
+
+	void Act(List<string> a, string line)
+	{
 		switch (a[0]) {
 		case "frames":
 			Frames(int.Parse(a[1]));
@@ -123,11 +134,11 @@ public class Host
 			break;
 		case "trigger":
 		case "untrigger":
-			Engine.Contact(Find(a[1]), Find(a[2]), a[0] == "trigger" ? "OnTriggerEnter" : "OnTriggerExit", false);
+			Engine.Contact(FindCollider(a[1]), FindCollider(a[2]), a[0] == "trigger" ? "OnTriggerEnter" : "OnTriggerExit", false);
 			break;
 		case "collide":
 		case "uncollide":
-			Engine.Contact(Find(a[1]), Find(a[2]), a[0] == "collide" ? "OnCollisionEnter" : "OnCollisionExit", true);
+			Engine.Contact(FindCollider(a[1]), FindCollider(a[2]), a[0] == "collide" ? "OnCollisionEnter" : "OnCollisionExit", true);
 			break;
 		case "alert":
 			Prime31.EtceteraAndroidManager.ClickAlertButton(a[1]);
@@ -148,7 +159,6 @@ public class Host
 			Console.WriteLine("unknown command: " + line);
 			break;
 		}
-		if (Application.quitRequested) { End(); }
 	}
 
 	public void Frames(int count)
@@ -163,13 +173,20 @@ public class Host
 			return "state: scene=" + Engine.sceneName + " status=- score=0 best=0 coins=0 runcoins=0 character=- owned=0 timescale=" + Time.timeScale.ToString("F2", CultureInfo.InvariantCulture);
 		}
 		return string.Format(CultureInfo.InvariantCulture, "state: scene={0} status={1} score={2} best={3} coins={4} runcoins={5} character={6} owned={7} timescale={8:F2}",
-			Engine.sceneName, gm.GameStatus, gm.CurrentScore, gm.HighestScore, gm.CurrentCoin, gm.CurrentMatchCoin, gm.CurrentCharacter, gm.ownedCharacter.Count, Time.timeScale);
+			Engine.sceneName, gm.GameStatus, gm.CurrentScore, gm.HighestScore, gm.CurrentCoin, gm.CurrentMatchCoin, PlayerPrefs.GetString("currentCharacterName", "-"), gm.ownedCharacter.Count, Time.timeScale);
 	}
 
 	public static GameObject Find(string name)
 	{
 		GameObject go = GameObject.Find(name);
 		if (go == null) { throw new ArgumentException("no live object named " + name); }
+		return go;
+	}
+
+	static GameObject FindCollider(string name)
+	{
+		GameObject go = Find(name);
+		if (go.GetComponent<Collider>() == null) { throw new ArgumentException(name + " has no Collider"); }
 		return go;
 	}
 

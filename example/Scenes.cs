@@ -36,7 +36,6 @@ public static class Scenes
 
 		GameObject master = Go("GameMaster", null);
 		GameMaster gm = master.AddComponent<GameMaster>();
-		gm.totalUnlockableCharacter = 4;
 		gm.StartingCharacter = -1;
 		gm.allCharacter = new List<GameObject>();
 		gm.allCharacterNaming = new List<GameObject>();
@@ -410,6 +409,7 @@ public static class Scenes
 		}
 
 		GameObject player = Go("Player", null, 0, 0, 0);
+		Box(player, false, 1, 1);
 		Rigidbody body = player.AddComponent<Rigidbody>();
 		Engine.Rest(body, floor);
 		PlayerBehaviour p = player.AddComponent<PlayerBehaviour>();

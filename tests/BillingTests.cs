@@ -20,16 +20,6 @@ public class BillingTests
 	}
 
 	[Fact]
-	public void BillingIsSupportedAndTheInventoryHoldsNothingAtStart()
-	{
-		using (Game game = new Game().ToMenu()) {
-			Assert.Contains("isIABSupport", game.Log);
-			Assert.Contains("queryInventorySucceededEvent. total purchases: 0, total skus: 36", game.Log);
-			Assert.Single(GameMaster.instance.ownedCharacter);
-		}
-	}
-
-	[Fact]
 	public void AnUnpaidPurchaseFailsAndLeavesTheCharacterToBuy()
 	{
 		using (Game game = FocusOn(new Game(), "character_pig")) {

@@ -26,6 +26,9 @@ public class ButtonTests
 			game.Do("frames 80");
 			Assert.Contains("state: scene=MainGame status=MainMenu score=0 best=" + best + " coins=120 runcoins=0", game.Do("state"));
 			Assert.Equal(10, game.Log.Split('\n').Count(l => l.StartsWith("New Platform")));
+			Assert.Single(Engine.LiveObjects(), go => go.name == "Main Camera");
+			game.Do("mouse down 540 960\nframes 30\nmouse up 540 960\nframes 60\ntap \"Pause Button\"");
+			Assert.Contains("status=Pause", game.Do("state"));
 		}
 	}
 
@@ -46,12 +49,14 @@ public class ButtonTests
 	}
 
 	[Fact]
-	public void ASimpleButtonActsOnReleaseAtOnce()
+	public void ATouchPressesAndReleasesAButtonOnce()
 	{
-		using (Game game = new Game().ToMenu()) {
-			game.Do("mouse down 540 960\nframes 30\nmouse up 540 960\nframes 60");
-			Assert.Contains("pause button press", game.Do("tap \"Pause Button\""));
-			Assert.Contains("status=Pause", game.Do("state"));
+		using (Game game = Over(new Game().ToMenu())) {
+			Animation button = Game.Get<Animation>("Setting Button");
+			Vector3 on = Host.ScreenPoint(button.gameObject);
+			game.Do("touch began " + on.x + " " + on.y + "\nframes 1\ntouch ended " + on.x + " " + on.y + "\nframes 30");
+			Assert.Equal(new[] { "Press", "Release" }, button.playedClips.ToArray());
+			Assert.True(Game.Obj("UI/Setting Page").activeSelf);
 		}
 	}
 

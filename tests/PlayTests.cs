@@ -36,9 +36,12 @@ public class PlayTests
 			Assert.True(Body.velocity.y > 0);
 			game.Do("frames 180");
 			Assert.Equal("My_jump_02", Clip(Character));
-			game.Do("collide Player \"Start Floor\"\nframes 1");
+			Assert.Contains("score=13", game.Do("state"));
+			Assert.Equal(new[] { "1(Clone)", "3(Clone)" }, Game.Obj("Current Score").transform.Cast<Transform>().Select(d => d.name).ToArray());
+			game.Do("collide Player \"Start Floor\"");
+			Assert.Equal(Game.Obj("Player").transform.position, GameObject.Find("Landing Particle(Clone)").transform.position);
+			game.Do("frames 1");
 			Assert.Equal("My_jump_03", Clip(Character));
-			Assert.NotNull(GameObject.Find("Landing Particle(Clone)"));
 			Assert.Equal(0f, Body.velocity.y);
 			audio.playedClips.Clear();
 			game.Do("frames 40");

@@ -83,6 +83,7 @@ public class PrizeTests
 		using (Game game = OnPrizePage(700)) {
 			GameMaster.instance.CurrentCoin = 300;
 			game.Do("tap \"Draw Button\"\nframes 40");
+			Assert.True(Game.Obj("UI/Gachapon Page/Gacha Pick Button").activeSelf);
 			Assert.Null(Prize("Gachapon"));
 			Assert.Contains("coins=300", game.Do("state"));
 		}

@@ -27,6 +27,7 @@ public class ShareTests
 	{
 		using (Game game = ButtonTests.Over(new Game("--offline").ToMenu())) {
 			string shared = game.Do("tap \"Share Button\"\nframes 20");
+			Assert.Contains("Analytics: Share Score Clicked", shared);
 			Assert.DoesNotContain("Social", shared);
 			game.Do("frames 5");
 			Assert.DoesNotContain("Social dialog", game.Log);

@@ -18,10 +18,12 @@ public class StartTests
 			Assert.Equal(0, gm.HighestScore);
 			Assert.Equal("isOn", PlayerPrefs.GetString("soundIsOn"));
 			Assert.Equal("isOn", PlayerPrefs.GetString("musicIsOn"));
+			gm.CurrentCoin = 42;
+			gm.HighestScore = 7;
 		}
 		using (Game game = new Game("--prefs", prefs, "--seed", "99").ToMenu()) {
 			Assert.Equal(new[] { owned }, GameMaster.instance.ownedCharacter.ToArray());
-			Assert.Contains("character=" + owned + " owned=1", game.Do("state"));
+			Assert.Contains("best=7 coins=42 runcoins=0 character=" + owned + " owned=1", game.Do("state"));
 		}
 	}
 
@@ -41,20 +43,6 @@ public class StartTests
 			Assert.Equal(Game.Get<BackgroundMusicController>("Background Music").music_Origin, BackgroundMusicController.instance.GetAudioSource().clip);
 			Assert.True(BackgroundMusicController.instance.GetAudioSource().isPlaying);
 			Assert.Equal(1, Game.Obj("Owned Number").transform.FindChild("Number Pos").childCount);
-		}
-	}
-
-	[Fact]
-	public void ASecondStartKeepsTheSaveAndSkipsFirstPlaySetup()
-	{
-		string prefs = Game.NewPrefs();
-		using (Game game = new Game("--prefs", prefs).ToMenu()) {
-			GameMaster.instance.CurrentCoin = 42;
-			GameMaster.instance.HighestScore = 7;
-		}
-		using (Game game = new Game("--prefs", prefs).ToMenu()) {
-			Assert.Contains("coins=42", game.Do("state"));
-			Assert.Contains("best=7", game.Do("state"));
 		}
 	}
 

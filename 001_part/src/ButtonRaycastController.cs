@@ -12,26 +12,29 @@ public class ButtonRaycastController : MonoBehaviour {
 	private bool isTracking;
 
 	// Update is called once per frame
+	// A touch also drives the mouse, so the mouse is read only when no finger is down.
 	void Update () {
-		TouchController();
-		MouseController();
+		if(Input.touchCount > 0){
+			TouchController();
+		}
+		else{
+			MouseController();
+		}
 	}
 
 	void TouchController(){
-		if(Input.touchCount > 0){
-			Touch touch = Input.GetTouch(0);
-			switch(touch.phase){
-			case TouchPhase.Began:
-				BeginTouch(touch.position);
-				break;
-			case TouchPhase.Moved:
-				MovingTouch(touch.position);
-				break;
-			case TouchPhase.Ended:
-			case TouchPhase.Canceled:
-				EndingTouch(touch.position);
-				break;
-			}
+		Touch touch = Input.GetTouch(0);
+		switch(touch.phase){
+		case TouchPhase.Began:
+			BeginTouch(touch.position);
+			break;
+		case TouchPhase.Moved:
+			MovingTouch(touch.position);
+			break;
+		case TouchPhase.Ended:
+		case TouchPhase.Canceled:
+			EndingTouch(touch.position);
+			break;
 		}
 	}
 

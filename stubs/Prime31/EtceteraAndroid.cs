@@ -1,6 +1,7 @@
 // Stand-in for the native-dialog plugin: dialogs print a line; the host taps an alert's button.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Prime31
@@ -9,7 +10,17 @@ namespace Prime31
 	{
 		public static event Action<string> alertButtonClickedEvent;
 
-		public static void ClickAlertButton(string button) { if (alertButtonClickedEvent != null) { alertButtonClickedEvent(button); } }
+		internal static readonly List<string> openAlertButtons = new List<string>();
+
+		public static void ClickAlertButton(string button)
+		{
+			if (!openAlertButtons.Contains(button)) {
+				Debug.Log("Alert: no open alert has a button " + button);
+				return;
+			}
+			openAlertButtons.Clear();
+			if (alertButtonClickedEvent != null) { alertButtonClickedEvent(button); }
+		}
 	}
 
 	public static class EtceteraAndroid
@@ -18,6 +29,9 @@ namespace Prime31
 
 		public static void showAlert(string title, string message, string positiveButton, string negativeButton)
 		{
+			EtceteraAndroidManager.openAlertButtons.Clear();
+			EtceteraAndroidManager.openAlertButtons.Add(positiveButton);
+			if (negativeButton.Length > 0) { EtceteraAndroidManager.openAlertButtons.Add(negativeButton); }
 			Debug.Log("Alert \"" + title + "\": " + message + " [" + positiveButton + "]" + (negativeButton.Length > 0 ? " [" + negativeButton + "]" : string.Empty));
 		}
 

@@ -8,9 +8,6 @@ namespace Prime31
 {
 	public class P31Error
 	{
-		public string message;
-
-		public override string ToString() { return message; }
 	}
 
 	public static class FacebookManager

@@ -31,7 +31,6 @@ namespace Prime31
 		internal static void PurchaseSucceeded(GooglePurchase p) { if (purchaseSucceededEvent != null) { purchaseSucceededEvent(p); } }
 		internal static void PurchaseFailed(string error, int response) { if (purchaseFailedEvent != null) { purchaseFailedEvent(error, response); } }
 		internal static void QueryInventorySucceeded(List<GooglePurchase> p, List<GoogleSkuInfo> s) { if (queryInventorySucceededEvent != null) { queryInventorySucceededEvent(p, s); } }
-		internal static void QueryInventoryFailed(string error) { if (queryInventoryFailedEvent != null) { queryInventoryFailedEvent(error); } }
 	}
 
 	public static class GoogleIAB

@@ -56,7 +56,7 @@ namespace UnityEngine
 				if (HitBox(ray, go.transform.position, go.transform.lossyScale, out t) && t <= best) {
 					best = t;
 					found = true;
-					hitInfo = new RaycastHit { collider = col, distance = t, point = ray.origin + ray.direction * t };
+					hitInfo = new RaycastHit { collider = col, point = ray.origin + ray.direction * t };
 				}
 			}
 			return found;
@@ -156,15 +156,12 @@ namespace UnityEngine
 		internal Collision(GameObject other) { this.other = other; }
 
 		public GameObject gameObject { get { return other; } }
-		public Transform transform { get { return other.transform; } }
-		public Collider collider { get { return other.GetComponent<Collider>(); } }
 	}
 
 	public sealed class Material : Object
 	{
 		public Color color = Color.white;
 
-		public Material() { }
 		public Material(string name) { this.name = name; }
 	}
 

@@ -254,12 +254,12 @@ namespace UnityEngine
 				copy = CloneTree(source, map);
 				copy.name = source.name + "(Clone)";
 				copy.transform.SetParent(null, false);
-				if (position.HasValue) { copy.transform.position = position.Value; }
-				if (rotation.HasValue) { copy.transform.rotation = rotation.Value; }
 				foreach (KeyValuePair<Object, Object> pair in map) {
 					Component c = pair.Key as Component;
 					if (c != null) { ((Component)pair.Value).CopyFrom(c, map); }
 				}
+				if (position.HasValue) { copy.transform.position = position.Value; }
+				if (rotation.HasValue) { copy.transform.rotation = rotation.Value; }
 			}
 			finally { building = wasBuilding; }
 			if (!building && copy.activeSelf) { Awaken(copy); }
@@ -290,7 +290,7 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(fieldFlags)) {
-					if (serializedOnly && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) { continue; }
+					if (serializedOnly && !f.IsPublic) { continue; }
 					if (f.IsNotSerialized || f.IsInitOnly) { continue; }
 					f.SetValue(target, CopyValue(f.GetValue(source), map));
 				}

@@ -36,7 +36,6 @@ namespace UnityEngine
 		{
 			GameObject go = target as GameObject ?? (target as Component).gameObject;
 			go.keepOnLoad = true;
-			go.transform.root.gameObject.keepOnLoad = true;
 		}
 	}
 
@@ -50,7 +49,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -157,7 +155,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return attached.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return attached.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : class { return attached.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName) { attached.SendMessage(methodName); }
 
 		// Copies what the engine serializes when it clones an object.
 		internal virtual void CopyFrom(Component source, Dictionary<Object, Object> map)
@@ -218,7 +215,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }
