@@ -40,6 +40,12 @@ public class CharacterPageTests
 			Assert.Equal(owned.default_color, owned.material.color);
 			PlayerBlinkController.CharacterMaterial other = Game.Obj(Index("character_pig").ToString()).GetComponentInChildren<PlayerBlinkController>().characterMateriala[0];
 			Assert.Equal(other.grey_color, other.material.color);
+
+			GameObject preview = (GameObject)Object.Instantiate(GameMaster.instance.allCharacter[Index("character_pig")]);
+			preview.GetComponent<PlayerBlinkController>().doubleChecker = "character_pig";
+			game.Do("frames 1");
+			Assert.True(preview != null && preview.GetComponent<PlayerBlinkController>() == null);
+			Assert.Equal(other.grey_color, other.material.color);
 		}
 	}
 
@@ -90,12 +96,21 @@ public class CharacterPageTests
 	public void DraggingMovesTheRowWithinItsLimitsAndAQuickReleaseFlings()
 	{
 		using (Game game = OnPage(new Game())) {
+			float current = -1.5f * Index(GameMaster.instance.CurrentCharacter);
+			Slots.localPosition = Vector3.zero;
+			game.Do("mouse down 540 960\nframes 1\nmouse move 1080 960\nframes 2\nmouse up 1080 960\nframes 1");
+			float thrown = Slots.localPosition.x;
+			game.Do("frames 120");
+			Assert.True(Slots.localPosition.x < thrown - 1);
+			game.Do("tap \"Character Back Button\"\nframes 20\ntap \"Character Button\"\nframes 60");
+			Assert.Equal(current, Slots.localPosition.x, 3);
+
 			Slots.localPosition = Vector3.zero;
 			game.Do("touch began 540 960\nframes 1");
 			for (int i = 0; i < 40; i++) { game.Do("touch moved 640 960\nframes 1"); }
 			float travel = 100f / 1080f * 2 * 9f;
 			Assert.Equal(-travel, Slots.localPosition.x, 2);
-			game.Do("touch ended 640 960\nframes 30");
+			game.Do("touch ended 640 960\nframes 30\nmouse down 540 960\nframes 1\nmouse up 540 960\nframes 30");
 			Assert.Equal(-travel, Slots.localPosition.x, 2);
 
 			game.Do("touch began 540 960\nframes 1");

@@ -143,6 +143,20 @@ public class CourseTests
 			game.Do("frames 10");
 			Assert.NotEqual(ghost.x, Game.Obj("Ghost").transform.position.x);
 			Assert.NotEqual(rock, Game.Obj("Rock").transform.rotation);
+			GameObject ghostObject = Game.Obj("Ghost");
+			Game.Get<Renderer>("Ghost/Ghost Body").enabled = false;
+			ghostObject.SetActive(false);
+			ghostObject.SetActive(true);
+			ghost = ghostObject.transform.position;
+			Vector3 cloud = Game.Obj("Moving Cloud").transform.position;
+			game.Do("frames 10");
+			Assert.Equal(ghost, Game.Obj("Ghost").transform.position);
+			Assert.Equal(cloud, Game.Obj("Moving Cloud").transform.position);
+			Game.Get<Renderer>("Ghost/Ghost Body").enabled = true;
+			Game.Get<Renderer>("Moving Cloud").enabled = false;
+			game.Do("frames 10");
+			Assert.NotEqual(ghost.x, Game.Obj("Ghost").transform.position.x);
+			Assert.NotEqual(cloud.x, Game.Obj("Moving Cloud").transform.position.x);
 
 			game.Do("trigger \"Background Trigger\" \"Background Hit\"");
 			Assert.Single(Game.Get<Animation>("Background Animated").playedClips);

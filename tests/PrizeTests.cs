@@ -57,8 +57,8 @@ public class PrizeTests
 			Assert.Null(Prize("Gachapon"));
 			game.Do("tap \"Draw Button\"\nframes 40");
 			Assert.Contains("coins=600", game.Do("state"));
-			Assert.False(Game.Obj("UI/Gachapon Page/Buy Again Button").activeSelf);
-			Assert.True(Game.Obj("UI/Gachapon Page/Buy Again Grey").activeSelf);
+			Assert.True(Game.Obj("UI/Gachapon Page/Buy Again Button").activeSelf);
+			Assert.False(Game.Obj("UI/Gachapon Page/Buy Again Grey").activeSelf);
 		}
 	}
 
@@ -74,6 +74,8 @@ public class PrizeTests
 			Assert.Equal(owned, GameMaster.instance.ownedCharacter.Count);
 			Assert.DoesNotContain("Game services: achievement", drawn);
 			Assert.Contains("coins=400", game.Do("state"));
+			Assert.False(Game.Obj("UI/Gachapon Page/Buy Again Button").activeSelf);
+			Assert.True(Game.Obj("UI/Gachapon Page/Buy Again Grey").activeSelf);
 		}
 	}
 

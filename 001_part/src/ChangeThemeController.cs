@@ -369,6 +369,7 @@ public class ChangeThemeController : MonoBehaviour {
         }
 
         background_Image.material = mat.background_Material;
+        SetTutorial(mat.tutorial_Color);
 
         // ChangeFog reads currentMat, so fog only follows the new theme on the next ChangeFog
         // call. If ChangeFog runs before any theme has been applied, currentMat is still unset.

@@ -33,6 +33,7 @@ public class CharacterScrollingController : MonoBehaviour
 		// Negated index times slot spacing centres the chosen slot; index 3 puts the row at x =
 		// -4.5.
 		scrollingObject.localPosition = new Vector3(-(currentCharacter * 1.5f), 0f, 0f);
+		isLingerForce = false;
 	}
 
 	void Update ()
@@ -66,7 +67,6 @@ public class CharacterScrollingController : MonoBehaviour
 					if (!mousePressOnce)
 					{
 						BeginTouch(positionToTouch.position);
-						mousePressOnce = true;
 					}
 					
 					break;
@@ -76,6 +76,8 @@ public class CharacterScrollingController : MonoBehaviour
 					break;
 					case TouchPhase.Ended:
 				case TouchPhase.Canceled:
+					if (!mousePressOnce)
+						break;
 
 					// The drag target is snapshotted before release so EndingTouch can measure how
 					// far the row still lagged behind the finger.
@@ -104,14 +106,14 @@ public class CharacterScrollingController : MonoBehaviour
 			if (!mousePressOnce)
 			{
 				BeginTouch(Input.mousePosition);
-				mousePressOnce = true;
 				// Returning skips MovingTouch this frame, so the first drag step measures against
 				// the freshly stored start point.
 				return;
 			}
 		}
-		else if (Input.GetMouseButtonUp(0))
+		else if (Input.GetMouseButtonUp(0) && mousePressOnce)
 		{
+			posToGoTouch = posToGo;
 			EndingTouch(Input.mousePosition);
 			mousePressOnce = false;
 		}
@@ -131,8 +133,10 @@ public class CharacterScrollingController : MonoBehaviour
 		{
 			startingScrollPos = scrollingObject.localPosition.x;
 			initialTouchPos = hit.point.x;
+			posToGo = scrollingObject.localPosition;
 
 			isLingerForce = false;
+			mousePressOnce = true;
 		}
 	}
 

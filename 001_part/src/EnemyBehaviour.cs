@@ -62,7 +62,7 @@ public class EnemyBehaviour : MonoBehaviour {
 
 		// After ten seconds uncollected, the star plays its vanish animation and shortens the
 		// self-destroy timer to three seconds; starTimeOut makes this happen once.
-		if(dissappearTimer <= 0)
+		if(dissappearTimer <= 0 && !collected)
 		{
 			if(!starTimeOut)
 			{

@@ -9,10 +9,9 @@ public class FPSDisplayScript : MonoBehaviour {
 	public GUIStyle textStyle;
 
 	void Start() {
-		// Counts frames over each one-second window measured from level load time.
-		timeA = Time.timeSinceLevelLoad;
-		// The display outlives scene changes, but Time.timeSinceLevelLoad resets on each load,
-		// which can make the current window run long.
+		// Counts frames over each one-second window of game time.
+		timeA = Time.time;
+		// The display outlives scene changes, and Time.time goes on across loads.
 		DontDestroyOnLoad(this);
 	}
 
@@ -20,7 +19,7 @@ public class FPSDisplayScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (Time.timeSinceLevelLoad -timeA <= 1)
+		if (Time.time -timeA <= 1)
 		{
 		
 			fps++;
@@ -30,7 +29,7 @@ public class FPSDisplayScript : MonoBehaviour {
 			// One is added because the frame that closes the window is not counted by the
 			// increment.
 			lastFPS = fps +1;
-			timeA = Time.timeSinceLevelLoad;
+			timeA = Time.time;
 			fps = 0;
 		}
 

@@ -59,8 +59,8 @@ public class GachaponBoxController : MonoBehaviour {
 		
 		gachaController.DrawRandomCharacter();
 		
-		// Buy-again greys out below 1000 coins, read after the draw has already taken its 500.
-		if (GameMaster.instance.CurrentCoin >= 1000) {
+		// Buy-again greys out below 500 coins, read after the draw has already taken its 500.
+		if (GameMaster.instance.CurrentCoin >= 500) {
 			button_BuyAgain.SetActive(true);
 			button_BuyAgainGrey.SetActive(false);
 		}else{

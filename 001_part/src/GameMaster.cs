@@ -497,7 +497,7 @@ public class GameMaster : MonoBehaviour {
 		ownedCharacter.Clear();	// clear all first
 		ownedCharacter.Add(defaultCharacter);				// add back default character
 
-		currentCharacter = defaultCharacter;
+		CurrentCharacter = defaultCharacter;
 		
 		PlayerPrefsX.SetStringArray("ownedCharacter", ownedCharacter.ToArray());
 	}

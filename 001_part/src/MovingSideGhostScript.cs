@@ -45,9 +45,9 @@ public class MovingSideGhostScript : MonoBehaviour {
 	{
 		// The frame the object becomes visible only arms the movement; sliding starts on the next
 		// frame.
-		if (!startMoving && randomChildRenderer.isVisible)
+		if (!startMoving)
 		{
-			startMoving = true;
+			startMoving = randomChildRenderer.isVisible;
 			return;
 		}
 

@@ -42,9 +42,9 @@ public class MovingSideScript : MonoBehaviour {
 	private void MoveSide()
 	{
 		// This requires a Renderer on this same object, not on a child.
-		if (!startMoving && !this.gameObject.GetComponent<Renderer>().isVisible)
+		if (!startMoving)
 		{
-			startMoving = true;
+			startMoving = !this.gameObject.GetComponent<Renderer>().isVisible;
 			return;
 		}
 

@@ -319,8 +319,8 @@ public class PlayerBehaviour : MonoBehaviour {
 
 			
 			// Treadmill speed depends on its facing. Yaw strictly between 90 and 270 and a
-			// negative x scale each flip the belt, so two flips cancel. With no flip, moving right
-			// is fast and moving left is slow.
+			// negative x scale each flip the belt, so two flips cancel. With no flip, moving left
+			// is fast and moving right is slow, as for the stars on the same belt.
 			if(col.gameObject.name == "platform_treadmill_C" || col.gameObject.name == "platform_treadmill_L" || col.gameObject.name == "platform_treadmill_R")
 			{
 				inTreadmill = true;

@@ -31,7 +31,7 @@ public class PlayerBlinkController : MonoBehaviour {
 	void Start () 
 	{
 		// A non-empty doubleChecker marks a display copy: it is coloured owned or grey and then
-		// destroyed.
+		// loses this component, so nothing resets its colour.
 		if(doubleChecker != string.Empty)
 		{
 			if(GameMaster.instance.CheckIsOwned(doubleChecker))
@@ -43,7 +43,7 @@ public class PlayerBlinkController : MonoBehaviour {
 				SetGreyColor();
 			}
 
-			Destroy(this.gameObject);
+			Destroy(this);
 		}
 	}
 

@@ -59,7 +59,6 @@ namespace UnityEngine
 			}
 			objects.RemoveAll(go => go.destroyed);
 			sceneName = name;
-			Time.timeSinceLevelLoad = 0;
 			building = true;
 			try { scenes[name](); }
 			finally { building = false; }

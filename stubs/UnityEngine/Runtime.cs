@@ -14,14 +14,14 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get { return 1f / 60f; } }
-		public static float timeSinceLevelLoad { get; internal set; }
+		public static float time { get; private set; }
 
-		internal static void Reset() { timeScale = 1f; timeSinceLevelLoad = 0; deltaTime = 0; }
+		internal static void Reset() { timeScale = 1f; time = 0; deltaTime = 0; }
 
 		internal static void BeginFrame()
 		{
 			deltaTime = timeScale / 60f;
-			timeSinceLevelLoad += deltaTime;
+			time += deltaTime;
 		}
 	}
 
