@@ -35,10 +35,9 @@ public class CameraBehaviour : MonoBehaviour {
 	void CameraFollowPlayer(){
 		if(playerPos.position.y > transform.position.y){
 			//make camera follow player
-			Vector3 tempPos = transform.position;
-			tempPos = new Vector3(transform.position.x, playerPos.position.y, 
+			Vector3 targetPos = new Vector3(transform.position.x, playerPos.position.y, 
 				transform.position.z);
-			transform.position = Vector3.Lerp(transform.position, tempPos, 0.9f * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position, targetPos, 0.9f * Time.deltaTime);
 		}
 	}
 	
@@ -80,11 +79,10 @@ public class CameraBehaviour : MonoBehaviour {
 		if(cameraChasePos < (playerPos.position.y - cameraChaseBuffer)){
 			cameraChasePos = (playerPos.position.y - cameraChaseBuffer);
 		}
-		Vector3 tempPos2 = transform.position;
-		tempPos2 = new Vector3(transform.position.x, cameraChasePos, transform.position.z);
+		Vector3 targetPos = new Vector3(transform.position.x, cameraChasePos, transform.position.z);
 		// The camera eases toward the target at 1.3 times deltaTime each frame, so it lags behind
 		// instead of snapping.
-		transform.position = Vector3.Lerp(transform.position, tempPos2, 1.3f * Time.deltaTime);
+		transform.position = Vector3.Lerp(transform.position, targetPos, 1.3f * Time.deltaTime);
 		
 	}
 	

@@ -47,9 +47,7 @@ public class CoinController : MonoBehaviour
 	}
 	
 	public void AddToTalCoin(int coinToAdd){
-		int temp = GameMaster.instance.CurrentCoin;
-		temp += coinToAdd;
-		GameMaster.instance.CurrentCoin = temp;
+		GameMaster.instance.CurrentCoin += coinToAdd;
 	}
 	
 	/// <summary>

@@ -48,7 +48,7 @@ public class CurrentCoinOnBar : MonoBehaviour {
 		totalShowCoin = currentShowCoin + coinToAdd;
 		Debug.Log("totalShowCoin : "+totalShowCoin);
 		// The bar's full point is 84% of the clip: 250 coins puts it at 0.42 of the length.
-		barAnimation["Take 001"].time = barAnimation["Take 001"].length * 0.84f *(((float)currentShowCoin)/500f);
+		barAnimation["Take 001"].time = barAnimation["Take 001"].length * 0.84f *(currentShowCoin/500f);
 		// The total is saved at once, so the coins are kept even if the counting is cut short.
 		GameMaster.instance.CurrentCoin = totalShowCoin;
 		showNumber(currentShowCoin);
@@ -87,7 +87,7 @@ public class CurrentCoinOnBar : MonoBehaviour {
 
 		// Adds coinToAdd over countingSpeed seconds, at least 1 per frame: 300 coins at 60 fps
 		// gives 3 per frame.
-		float floatCoinAdd = (float)coinToAdd * Time.deltaTime / countingSpeed;
+		float floatCoinAdd = coinToAdd * Time.deltaTime / countingSpeed;
 		if(floatCoinAdd < 1){
 			floatCoinAdd = 1;
 		}
@@ -118,7 +118,7 @@ public class CurrentCoinOnBar : MonoBehaviour {
 			}
 		}
 		else{
-			barAnimation["Take 001"].time = barAnimation["Take 001"].length * 0.84f *(((float)currentShowCoin)/500f);
+			barAnimation["Take 001"].time = barAnimation["Take 001"].length * 0.84f *(currentShowCoin/500f);
 		}
 
 		showNumber(currentShowCoin);

@@ -29,8 +29,8 @@ public class EnviromentSoundController : MonoBehaviour {
 	void Start () {
 				// Sound starts muted unless the saved preference says "isOn"; these events keep it
 				// in sync afterwards.
-				GameMaster.SoundMuteEvent += new GameMaster.SoundMute(SoundIsMute);
-				GameMaster.SoundUnmuteEvent += new GameMaster.SoundUnmute(SoundUnmute);
+				GameMaster.SoundMuteEvent += SoundIsMute;
+				GameMaster.SoundUnmuteEvent += SoundUnmute;
 				if(PlayerPrefs.GetString("soundIsOn") == "isOn")
 				{
 					SoundUnmute();
@@ -43,10 +43,8 @@ public class EnviromentSoundController : MonoBehaviour {
 	}
 		void OnDestroy()
 		{
-				// Removing a new delegate from the same method works because delegates compare by
-				// target and method.
-				GameMaster.SoundMuteEvent -= new GameMaster.SoundMute(SoundIsMute);
-				GameMaster.SoundUnmuteEvent -= new GameMaster.SoundUnmute(SoundUnmute);
+				GameMaster.SoundMuteEvent -= SoundIsMute;
+				GameMaster.SoundUnmuteEvent -= SoundUnmute;
 		}
 
 		private void SoundIsMute()

@@ -12,8 +12,7 @@ public class GameMaster : MonoBehaviour {
 	public static bool signInGooglePlay = true;
 
 	private void Awake(){
-		int i;
-		i = Random.Range(0,3);
+		int i = Random.Range(0,3);
 		if(i == 0){ defaultCharacter = "character_chicken"; }
 		else if (i == 1){ defaultCharacter = "character_duck"; }
 		else { defaultCharacter = "character_cat"; }

@@ -9,7 +9,7 @@ public class LoadingSceneScript : MonoBehaviour {
 	void Start () {
 
 		// Height over width, so portrait screens give values above 1, e.g. 1920/1080 = 1.78.
-		float currentAspectRatio = (float)Screen.height / (float)Screen.width;
+		float currentAspectRatio = (float)Screen.height / Screen.width;
 
 		string aspectRatioString = "16:9";
 

@@ -594,9 +594,7 @@ public class PlayerBehaviour : MonoBehaviour {
 
 	void TouchController()
 	{
-		int touchInput = Input.touchCount;
-
-		if(touchInput > 0)
+		if(Input.touchCount > 0)
 		{
 			TouchPhase phase = Input.GetTouch(0).phase;
 			
