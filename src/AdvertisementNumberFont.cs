@@ -40,11 +40,11 @@ public class AdvertisementNumberFont : MonoBehaviour {
 			// leaves scoringPos at x = 3.
 			scoringPos.localPosition = new Vector3(-(numberPos_X) , 0 , 0);
 
-			GameObject newCharacter = (GameObject) Instantiate(allNumber[cInt] , this.transform.position , Quaternion.identity);
-			newCharacter.transform.parent = this.transform;
-			newCharacter.transform.localPosition = new Vector3(numberPos_X , 0 , 0);
-			newCharacter.transform.localScale = new Vector3(1f , 1f , 1f);
-			newCharacter.transform.localRotation = Quaternion.identity;
+			GameObject newNumber = (GameObject) Instantiate(allNumber[cInt] , this.transform.position , Quaternion.identity);
+			newNumber.transform.parent = this.transform;
+			newNumber.transform.localPosition = new Vector3(numberPos_X , 0 , 0);
+			newNumber.transform.localScale = new Vector3(1f , 1f , 1f);
+			newNumber.transform.localRotation = Quaternion.identity;
 
 			numberPos_X -= 3f;
 		}

@@ -57,8 +57,8 @@ public class CharacterScrollingController : MonoBehaviour
 	{
 		if (Input.touchCount > 0)
 		{
-			Touch positionToTouch = Input.GetTouch(0);
-			switch (positionToTouch.phase)
+			Touch touch = Input.GetTouch(0);
+			switch (touch.phase)
 			{
 				case TouchPhase.Began:
 					
@@ -66,7 +66,7 @@ public class CharacterScrollingController : MonoBehaviour
 					// already began in the same press.
 					if (!mousePressOnce)
 					{
-						BeginTouch(positionToTouch.position);
+						BeginTouch(touch.position);
 					}
 					
 					break;
@@ -83,7 +83,7 @@ public class CharacterScrollingController : MonoBehaviour
 					// far the row still lagged behind the finger.
 					posToGoTouch = posToGo;
 					
-					EndingTouch(positionToTouch.position);
+					EndingTouch(touch.position);
 					mousePressOnce = false;
 					
 					break;
@@ -93,7 +93,7 @@ public class CharacterScrollingController : MonoBehaviour
 			
 			if (mousePressOnce)
 			{
-				MovingTouch(positionToTouch.position);
+				MovingTouch(touch.position);
 			}
 		}
 		

@@ -46,7 +46,7 @@ public class CoinController : MonoBehaviour
 		showCoin(currentCoin);
 	}
 	
-	public void AddToTalCoin(int coinToAdd){
+	public void AddTotalCoin(int coinToAdd){
 		GameMaster.instance.CurrentCoin += coinToAdd;
 	}
 	

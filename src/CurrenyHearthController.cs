@@ -24,9 +24,9 @@ public class CurrenyHearthController : MonoBehaviour {
 	{
 		if(collecting)
 		{
-			GameObject coin = GameObject.FindGameObjectWithTag("Coin Collect Point");
+			GameObject collectPoint = GameObject.FindGameObjectWithTag("Coin Collect Point");
 			
-			coinParent.transform.position = Vector3.Lerp(coinParent.transform.position, coin.transform.position, CollectSpeed);
+			coinParent.transform.position = Vector3.Lerp(coinParent.transform.position, collectPoint.transform.position, CollectSpeed);
 			
 			// The lerp factor grows by 1 per second, so after about a second the coin reaches the
 			// point.

@@ -24,8 +24,8 @@ public class EnemyBehaviour : MonoBehaviour {
 
 	public bool collected = false;
 	private float CollectSpeed = 0.01f;
-	private float dissappearTimer = 10f;
-	private float collectDissapearTimer = 2f;
+	private float disappearTimer = 10f;
+	private float collectDisappearTimer = 2f;
 
 	public GameObject parentToDestroy;
 	public EnemyCollisionTriggerBottom collisionTrigger;
@@ -62,7 +62,7 @@ public class EnemyBehaviour : MonoBehaviour {
 
 		// After ten seconds uncollected, the star plays its vanish animation and shortens the
 		// self-destroy timer to three seconds; starTimeOut makes this happen once.
-		if(dissappearTimer <= 0 && !collected)
+		if(disappearTimer <= 0 && !collected)
 		{
 			if(!starTimeOut)
 			{
@@ -84,7 +84,7 @@ public class EnemyBehaviour : MonoBehaviour {
 
 			// The vanish countdown only runs while the star is uncollected, so a star flying to
 			// the counter never times out.
-			dissappearTimer -= Time.deltaTime;
+			disappearTimer -= Time.deltaTime;
 		}
 	}
 
@@ -110,27 +110,27 @@ public class EnemyBehaviour : MonoBehaviour {
 			if(col.gameObject.name == "platform_treadmill_C" || col.gameObject.name == "platform_treadmill_L" || col.gameObject.name == "platform_treadmill_R")
 			{
 				inTreadmill = true;
-				bool leftSide = false;
-				bool isTurnAround = false;
+				bool isTurned = false;
+				bool isMirrored = false;
 
-				// A y rotation strictly between 90 and 270 degrees counts as facing left.
+				// A y rotation strictly between 90 and 270 degrees counts as turned around.
 				if(col.gameObject.transform.eulerAngles.y > 90f)
 				{
 					if(col.gameObject.transform.eulerAngles.y < 270f)
 					{
-						leftSide = true;
+						isTurned = true;
 					}
 				}
 
 				if(col.gameObject.transform.lossyScale.x < 0)
 				{
-					isTurnAround = true;
+					isMirrored = true;
 				}
 
 				// A mirrored, turned piece runs the same way as an unturned one, so both flags
 				// equal gives one belt direction. Walking left with that belt is fast, and walking
 				// right is slow.
-				if(leftSide  == isTurnAround)
+				if(isTurned == isMirrored)
 				{
 					if(directionIsLeft)
 					{
@@ -194,9 +194,9 @@ public class EnemyBehaviour : MonoBehaviour {
 		transform.position = Vector3.Lerp(transform.position,collectPoint.transform.position,CollectSpeed);
 		CollectSpeed += 1 * Time.deltaTime;
 
-		collectDissapearTimer -= Time.deltaTime;
+		collectDisappearTimer -= Time.deltaTime;
 
-		if(collectDissapearTimer <= 0)
+		if(collectDisappearTimer <= 0)
 		{
 			CoinController.instance.AddCoin(1);
 

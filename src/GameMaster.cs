@@ -314,7 +314,7 @@ public class GameMaster : MonoBehaviour {
 	public bool UsedCoin(int amount){
 		
 		if(currentCoin >= amount){
-			CoinController.instance.AddToTalCoin(-amount);
+			CoinController.instance.AddTotalCoin(-amount);
 			return true;
 		}
 		else{
@@ -540,13 +540,13 @@ public class GameMaster : MonoBehaviour {
 	void AndroidPurchaseSucceeded( GooglePurchase purchase ){
 
 		GuiTextDebug.debug("purchaseSuccessfulEvent : " + purchase);
-		if(puchasingObject == null){
+		if(purchasingObject == null){
 			RestoreWithID(purchase.productId);
 			return;
 		}
-		puchasingObject.GetComponentInChildren<PlayerBlinkController>().SetDefaultColor();
-		AddNewCharacterToList(puchasingObject.name); // add to the list, save include
-		Debug.Log("AddNewCharacterToList" + " : " + puchasingObject.name);
+		purchasingObject.GetComponentInChildren<PlayerBlinkController>().SetDefaultColor();
+		AddNewCharacterToList(purchasingObject.name); // add to the list, save include
+		Debug.Log("AddNewCharacterToList" + " : " + purchasingObject.name);
 
 		purchasing = false;
 
@@ -594,11 +594,11 @@ public class GameMaster : MonoBehaviour {
 	#endregion
 	
 
-	GameObject puchasingObject;
+	GameObject purchasingObject;
 	public void PurchaseCharacter(GameObject obj){
 		Debug.Log("PurchaseCharacter");
 		if(purchasing){ return; }
-		puchasingObject = obj;
+		purchasingObject = obj;
 		string name = obj.name;
 		switch(name){
 		case("character_angryCube"):

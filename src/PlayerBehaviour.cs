@@ -191,7 +191,7 @@ public class PlayerBehaviour : MonoBehaviour {
 	{
 		// Runs even while paused or on the character page so that the start is detected from the
 		// score alone.
-		ReadyToStarGame();
+		ReadyToStartGame();
 		
 		if(!gameIsPause)
 		{
@@ -326,23 +326,23 @@ public class PlayerBehaviour : MonoBehaviour {
 				inTreadmill = true;
 
 				//	Check player should it be slow or fast when standing on treadmill
-				bool isRightDir = false;
-				bool isLeftDir = false;
+				bool isTurned = false;
+				bool isMirrored = false;
 
 				if(col.gameObject.transform.eulerAngles.y > 90f)
 				{
 					if(col.gameObject.transform.eulerAngles.y < 270f)
 					{
-						isRightDir = true;
+						isTurned = true;
 					}
 				}
 
 				if(col.gameObject.transform.lossyScale.x < 0)
 				{
-					isLeftDir = true;
+					isMirrored = true;
 				}
 
-				if(isRightDir == isLeftDir)
+				if(isTurned == isMirrored)
 				{
 					if(directionIsLeft == true)
 					{
@@ -633,7 +633,7 @@ public class PlayerBehaviour : MonoBehaviour {
 		}
 	}
 
-	void ReadyToStarGame()
+	void ReadyToStartGame()
 	{
 		if(gameIsStart == false)
 		{
