@@ -186,7 +186,7 @@ public class ButtonController : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Has no caller in this class, so it is presumably triggered from the Release animation.
+	/// Called by an animation event on the Release clip.
 	/// Without releaseOnHit a release off the button would still fire the action.
 	/// </summary>
 	void TabRaycastEndInvoke(){

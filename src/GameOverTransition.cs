@@ -45,7 +45,7 @@ public class GameOverTransition : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Not called from this script; presumably an animation event on my_Animation starts the fade.
+	/// Called by an animation event on my_Animation to start the fade.
 	/// </summary>
 	void StartFadeInBackground()
 	{

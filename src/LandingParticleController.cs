@@ -14,8 +14,7 @@ public class LandingParticleController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Destroys the parent, not just this object; it needs a parent and is not called from this
-	/// script.
+	/// Called by an animation event; destroys the parent, not just this object, so it needs a parent.
 	/// </summary>
 	void DestroyParent()
 	{
