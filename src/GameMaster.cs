@@ -386,16 +386,14 @@ public class GameMaster : MonoBehaviour {
 		if(CurrentCharacter != "character_polarBear"){return;}
 
 
-		int getScore = CurrentScore;
-
 		if(!PlayerPrefs.HasKey("snowman_12")){
 			PlayerPrefs.SetInt("snowman_12", 0);
 			PlayerPrefs.SetInt("snowman_25", 0);
 		}
 		Debug.Log ("UnlockSNowman");
-		if ( getScore == 12 ) {
+		if ( CurrentScore == 12 ) {
 			PlayerPrefs.SetInt("snowman_12", 1);
-		} else if( getScore == 25 ) {
+		} else if( CurrentScore == 25 ) {
 			PlayerPrefs.SetInt("snowman_25", 1);
 		}
 
